@@ -6,6 +6,7 @@ using UnityEngine.SceneManagement;
 using System;
 using System.IO;
 using System.Linq;
+using Q = ScriptCommands;
 
 public class M : MonoBehaviour {
 
@@ -527,8 +528,7 @@ public class M : MonoBehaviour {
 			if (dd == 0 && (string)q[0] == Q.room)                      { goScene = (string)q1[0]; QRem(); dd = 1; Debug.Log("room"); } // room change
 			if (dd == 0 && (string)q[0] == Q.partplay)                  { ((ParticleSystem)q1[0]).Play(); QRem(); dd = 1; Debug.Log("partplay"); } //playing partsys
 			if (dd == 0 && (string)q[0] == Q.partstop)                  { ((ParticleSystem)q1[0]).Stop(); QRem(); dd = 1; Debug.Log("partstop"); } //stopping partsys
-			// Sets noskipCut to false, which ends a no-skip stretch.
-			if (dd == 0 && (string)q[0] == "noskip")                    { noskipCut = false; QRem(); dd = 1; Debug.Log("noskip"); }
+			if (dd == 0 && (string)q[0] == "noskip")                    { noskipCut = true; QRem(); dd = 1; Debug.Log("noskip"); }
 			if (dd == 0 && (string)q[0] == "stopskip")                  { skipCut = false; skiptimer = 0; Time.timeScale = 1f; QRem(); dd = 1; Debug.Log("stopskip"); } //stops skipping
 			if (dd == 0 && (string)q[0] == Q.forcemusic)                { forcemusic = (int)q1[0]; QRem(); dd = 1; Debug.Log("forcemusic"); }
 			if (dd == 0 && (string)q[0] == Q.dothing)                   { Sequences.doThing = (int)q1[0]; QRem(); dd = 1; Debug.Log("dothing " + Sequences.doThing.ToString()); } // sets a global puzzle variable
@@ -546,13 +546,11 @@ public class M : MonoBehaviour {
 			if (dd == 0 && (string)q[0] == Q.setstopped)                  { Actor chercha = ((Transform)q1[0]).GetComponent<Actor>(); chercha.stoppedAni = (string)q2[0]; chercha.FixedUpdate(); QRem (); dd = 1; Debug.Log("ani stopped"); } // stopped
 			if (dd == 0 && (string)q[0] == "pos")                         { ((Transform)q1[0]).position = (Vector3)q2[0]; QRem(); dd = 1; Debug.Log("pos"); } // changing pos
 			if (dd == 0 && (string)q[0] == "pos2d")                       { ((Transform)q1[0]).position = new Vector3(((Vector3)q2[0]).x, ((Vector3)q2[0]).y, ((Transform)q1[0]).position.z); QRem(); dd = 1; Debug.Log("pos"); } // changing pos, keeping z
-			if (dd == 0 && (string)q[0] == Q.fol1)                        { folchar1 = null; if (q1[0] != null) { folchar1 = ((Transform)q1[0]).GetComponent<Actor>(); } QRem (); dd = 1; Debug.Log("fol1"); } // following actor
-			// fol2 reads its actor from q2 rather than q1, so the first argument slot must be
-			// passed as null.
-			if (dd == 0 && (string)q[0] == Q.fol2)                        { folchar2 = null; if (q2[0] != null) { folchar2 = ((Transform)q2[0]).GetComponent<Actor>(); } QRem (); dd = 1; Debug.Log("fol2"); } // following actor (fol2)
+			if (dd == 0 && (string)q[0] == Q.FollowOne)                        { folchar1 = null; if (q1[0] != null) { folchar1 = ((Transform)q1[0]).GetComponent<Actor>(); } QRem (); dd = 1; Debug.Log("fol1"); } // following actor
+			if (dd == 0 && (string)q[0] == Q.FollowTwo)                        { folchar2 = null; if (q1[0] != null) { folchar2 = ((Transform)q1[0]).GetComponent<Actor>(); } QRem (); dd = 1; Debug.Log("fol2"); } // following actor (fol2)
 			if (dd == 0 && (string)q[0] == "rot")                         { ((Transform)q1[0]).eulerAngles = (Vector3)q2[0]; QRem(); dd = 1; Debug.Log("rot"); } // setting rotation
 			if (dd == 0 && (string)q[0] == Q.screenshake)                 { shakeScreen = (int)q1[0]; QRem(); dd = 1; Debug.Log("screenshake"); } // screenshake
-			if (dd == 0 && (string)q[0] == Q.twirl)                       { goTwirl = (float)q1[0]; QRem(); dd = 1; Debug.Log("twirl"); } // twirl
+			if (dd == 0 && (string)q[0] == Q.Twirl)                       { goTwirl = (float)q1[0]; QRem(); dd = 1; Debug.Log("twirl"); } // twirl
 			// Lerp items set qtimer to 1 and stay at the front until within the distance, so they
 			// run one step per loop and hold the queue until done.
 			if (dd == 0 && (string)q[0] == "poslerp")                     { qtimer = 1; ((Transform)q1[0]).position = Vector3.Lerp (((Transform)q1[0]).position, (Vector3)q2[0], (float)q3[0]); if (Vector3.Distance (((Transform)q1[0]).position, (Vector3)q2[0]) < 0.2f) { QRem (); } dd = 1; } // lerp to pos
@@ -586,6 +584,7 @@ public class M : MonoBehaviour {
 		// list, so changes through either name reach the same list.
 		if (useCharSpecificInventory) { inventory = player.inventory; } // gets charspecific inv
 		SortInventory();
+		Scrolling(); // the camera steps once a fixed step
 	} //fixedupdate ends
 
 	public void Scrolling() { //<---camera scrolling

@@ -22,5 +22,7 @@ public class SteamStuff : MonoBehaviour
 
     public static void UnlockAchievement(string achievement)
     {
+        Steamworks.SteamUserStats.SetAchievement(achievement);
+        Steamworks.SteamUserStats.StoreStats();
     }
 }
