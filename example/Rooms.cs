@@ -18,6 +18,7 @@ public static class Rooms
 	{
 		BuildSystem();
 		BuildMap();
+		// The global actors go along to the other rooms.
 		BuildActor("Player", new Vector3(-7f, -7f, 0f));
 		BuildActor("Friend", new Vector3(-8f, -6f, 0f));
 		Hotspot door = BuildHotspot("Door", new Vector3(7f, 7f, 0f), new Vector3(7f, 6f, 0f));
@@ -29,7 +30,6 @@ public static class Rooms
 	{
 		BuildSystem();
 		BuildMap();
-		BuildActor("Player", new Vector3(-7f, -7f, 0f));
 		BuildHotspot("Tree", new Vector3(-7f, 7f, 0f), null);
 		BuildEnterPoint(1, new Vector3(7f, -7f, 0f), Dirs.Left, new Vector3(-1f, 0f, 0f));
 		GameObject lamp = new GameObject("Lamp");
@@ -76,6 +76,7 @@ public static class Rooms
 		Actor act = go.AddComponent<Actor>();
 		act.spr = spr;
 		act.globalActor = true;
+		act.currentRoom = "hall";
 		act.Anims = new Animations { Sprites = new[] { Anim("stopped", 1), Anim("walking", 4), Anim("talking", 2) } };
 	}
 
@@ -184,12 +185,8 @@ public static class Rooms
 		sys.AddComponent<Sequences>();
 		sys.AddComponent<SteamStuff>();
 		Translations trans = sys.AddComponent<Translations>();
-		trans.lines = new Lines[0];
-		trans.sets = new[] { new TranslationSets { lines = new[] {
-			new Lines { english = "Door", german = "Tür" },
-			new Lines { english = "Look", german = "Ansehen" },
-			new Lines { english = "Hello there.", german = "Hallo." },
-			new Lines { english = "Yes", german = "Ja" } } } };
+		trans.lines = German();
+		trans.sets = new[] { new TranslationSets { lines = German() } };
 		DiagControl diag = sys.AddComponent<DiagControl>();
 		diag.dialogTrees = new[] {
 			Tree("language", "English", "Deutsch"),
@@ -256,7 +253,7 @@ public static class Rooms
 
 		m.setWindow = Holder("SetWindow", canvas, -310f, -10f);
 		string[] buttons = { "fullscreen", "language", "newgame", "loadgame", "savegame", "exitgame", "closeset" };
-		for (int i = 0; i < buttons.Length; i++) { Drag(buttons[i], m.setWindow, 0f, 60f - i * 22f, buttons[i], buttons[i], buttons[i]); }
+		for (int i = 0; i < buttons.Length; i++) { Drag(buttons[i], m.setWindow, (i % 2) * 30f - 15f, 50f - (i / 2) * 26f, buttons[i], buttons[i], buttons[i]); }
 
 		m.dChoices = new DiagChoice[4];
 		for (int i = 0; i < m.dChoices.Length; i++)
@@ -273,6 +270,15 @@ public static class Rooms
 		m.mouseCurWait = Icon("MouseCurWait", canvas, 0f, 0f, 8f);
 		m.fader = UI<Image>("Fader", canvas, 0f, 0f, 320f, 180f);
 		m.fader.color = new Color(0f, 0f, 0f, 1f);
+	}
+
+	static Lines[] German()
+	{
+		return new[] {
+			new Lines { english = "Door", german = "Tür" },
+			new Lines { english = "Look", german = "Ansehen" },
+			new Lines { english = "Hello there.", german = "Hallo." },
+			new Lines { english = "Yes", german = "Ja" } };
 	}
 
 	static DialogTree Tree(string name, params string[] lines)

@@ -48,9 +48,12 @@ public class Actor : MonoBehaviour {
 
 	void Awake() {
 		if (cam == null) { cam = Camera.main; }
-		// The player of a newly loaded room takes over before M's first FixedUpdate there, not
-		// only at M's next Update, so the queue never moves the old room's player.
-		if (M.player == null && gameObject.name == "Player") { M.player = this; }
+		// A global actor goes along from room to room (M keeps it as player or follower); a room's
+		// copy of one that is already there destroys itself, as M's doubles do.
+		if (globalActor) {
+			foreach (Actor a in FindObjectsOfType<Actor>()) { if (a != this && a.globalActor && a.name == name) { Destroy(gameObject); return; } }
+			DontDestroyOnLoad(gameObject);
+		}
 		Init();
 		if (shadowSprite != null) { shadowWanted = shadowSprite.enabled; }
 		lastPos = transform.position;

@@ -26,12 +26,15 @@ public class Hotspot : MonoBehaviour
 		if (poly == null) poly = GetComponent<PolygonCollider2D>();
 	}
 
+	string shownName; // what descName was last set to here: a room restore writes the English back
+
 	void FixedUpdate()
 	{
-		if (islang != M.language)
+		if (islang != M.language || descName != shownName)
 		{
 			descName = M.GetTrans(englDesc);
 			islang = M.language;
+			shownName = descName;
 		}
 	}
 }

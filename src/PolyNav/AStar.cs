@@ -60,8 +60,8 @@ namespace PolyNav
                         if (!openList.Contains(neighbour))
                         {
                             openList.Add(neighbour);
-                            openList.UpdateItem(neighbour);
                         }
+                        openList.UpdateItem(neighbour);
                     }
 
                 } // for allNeighbours

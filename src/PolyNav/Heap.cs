@@ -45,14 +45,7 @@ namespace PolyNav
         {
             // heapIndex may be left over from an earlier search, so the slot must really hold item.
             var i = item.heapIndex;
-            if (i < 0 || i >= count || !ReferenceEquals(items[i], item))
-            {
-                return false;
-            }
-            // AStar lowers a queued node's gCost and then calls Contains, not UpdateItem, so the
-            // node moves up here to keep the lowest cost first.
-            SortUp(item);
-            return true;
+            return i >= 0 && i < count && ReferenceEquals(items[i], item);
         }
 
         void SortUp(T item)

@@ -52,8 +52,12 @@ namespace UnityEngine
             {
                 foreach (Type type in assembly.GetTypes())
                 {
+                    if (type.ContainsGenericParameters) continue;
+                    // A static field without an initializer (e.g. `public static M self;`) goes back to its default.
+                    foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
                     ConstructorInfo initializer = type.TypeInitializer;
-                    if (initializer == null || type.ContainsGenericParameters) continue;
+                    if (initializer == null) continue;
                     var rerun = new DynamicMethod("ResetStatics", null, Type.EmptyTypes, type.Module, true);
                     ILGenerator il = rerun.GetILGenerator();
                     il.Emit(OpCodes.Call, initializer);
