@@ -93,12 +93,6 @@ namespace UnityEngine
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
             new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
 
-        public int AddKey(float time, float value)
-        {
-            keys = keyframes.Append(new Keyframe(time, value)).ToArray();
-            return Array.FindIndex(keyframes, k => k.time == time);
-        }
-
         public float Evaluate(float time)
         {
             if (keyframes.Length == 0) return 0f;

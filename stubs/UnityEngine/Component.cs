@@ -109,7 +109,6 @@ namespace UnityEngine
                 if ((object)co.owner == this) co.done = true;
         }
 
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }

@@ -13,10 +13,7 @@ namespace UnityEngine
     {
         public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
-        public Color backgroundColor { get; set; } = Color.black;
         public float aspect => (float)Screen.width / Screen.height;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
 
         // The first enabled camera on an active object tagged "MainCamera".
         public static Camera main
@@ -45,9 +42,6 @@ namespace UnityEngine
         }
 
         public Vector3 ScreenToViewportPoint(Vector3 position) => new Vector3(position.x / Screen.width, position.y / Screen.height, position.z);
-        public Vector3 ViewportToScreenPoint(Vector3 position) => new Vector3(position.x * Screen.width, position.y * Screen.height, position.z);
-        public Vector3 ViewportToWorldPoint(Vector3 position) => ScreenToWorldPoint(ViewportToScreenPoint(position));
-        public Vector3 WorldToViewportPoint(Vector3 position) => ScreenToViewportPoint(WorldToScreenPoint(position));
     }
 
     // A 2D collider. Its shape goes through the transform (position, rotation, scale) into world space, where
@@ -55,7 +49,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset { get; set; } = Vector2.zero;
-        public bool isTrigger { get; set; } = false;
 
         internal virtual IEnumerable<Vector2[]> LocalPaths() => Enumerable.Empty<Vector2[]>();
 
@@ -110,13 +103,6 @@ namespace UnityEngine
             set { while (paths.Count < value) paths.Add(new Vector2[0]); if (value >= 1 && paths.Count > value) paths.RemoveRange(value, paths.Count - value); }
         }
 
-        public Vector2[] GetPath(int index) => (Vector2[])paths[index].Clone();
-        public void SetPath(int index, Vector2[] points)
-        {
-            if (index >= paths.Count) pathCount = index + 1;
-            paths[index] = (Vector2[])(points ?? new Vector2[0]).Clone();
-        }
-
         internal override IEnumerable<Vector2[]> LocalPaths() => paths;
     }
 
@@ -135,11 +121,8 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; } = 0;
-        public string sortingLayerName { get; set; } = "Default";
         public Material material { get; set; }
-        public Material sharedMaterial { get => material; set => material = value; }
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
-        public bool isVisible => enabled && gameObjectRef.activeInHierarchy;
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -147,7 +130,6 @@ namespace UnityEngine
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
         public bool flipX { get; set; }
-        public bool flipY { get; set; }
 
         // The sprite's box (its size in pixels over pixelsPerUnit, around its pivot) through the transform.
         public override Bounds bounds
@@ -177,9 +159,7 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
         public float volume { get => volumeValue; set => volumeValue = Mathf.Clamp01(value); }
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
 
         public bool isPlaying => playing && clip != null && (loop || Time.unscaledTimeValue - playStart < clip.length);
@@ -192,7 +172,6 @@ namespace UnityEngine
         }
 
         public void Stop() { playing = false; }
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
 
         internal override object Send(string message)
         {
@@ -208,7 +187,6 @@ namespace UnityEngine
         bool playing = false;
 
         public bool isPlaying => playing;
-        public bool isStopped => !playing;
         public void Play() { playing = true; }
         public void Play(bool withChildren) { playing = true; }
         public void Stop() { playing = false; }

@@ -236,11 +236,8 @@ namespace UnityEngine
 
         // The frame's delta times timeScale; inside FixedUpdate, fixedDeltaTime.
         public static float deltaTime => inFixedUpdate ? fixedDeltaTime : deltaTimeValue;
-        public static float unscaledDeltaTime => unscaledDeltaTimeValue;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time => (float)timeValue;
-        public static float unscaledTime => (float)unscaledTimeValue;
-        public static float realtimeSinceStartup => (float)unscaledTimeValue;
         public static float timeSinceLevelLoad => (float)(timeValue - levelLoadTime);
         public static int frameCount => frameCountValue;
         public static float timeScale { get => timeScaleValue; set => timeScaleValue = Math.Max(0f, value); }

@@ -211,6 +211,5 @@ namespace UnityEngine
             Engine.objects.Where(go => !go.destroyed && go.tagValue == tag && go.activeInHierarchy).ToArray();
 
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
     }
 }

@@ -28,9 +28,6 @@ namespace UnityEngine
         public static Vector2 mouseScrollDelta { get; set; } = Vector2.zero;
         public static bool mousePresent { get; set; } = true;
         public static Touch[] touches { get => touchesValue; set => touchesValue = value ?? new Touch[0]; }
-        public static int touchCount => touchesValue.Length;
-        public static Touch GetTouch(int index) => touchesValue[index];
-        public static bool anyKey => keys.Count > 0 || buttons.Count > 0;
 
         public static void SetMouseButton(int button, bool down) { if (down) buttons.Add(button); else buttons.Remove(button); }
         public static void SetKey(KeyCode key, bool down) { if (down) keys.Add(key); else keys.Remove(key); }
@@ -38,15 +35,12 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button) => buttons.Contains(button);
         public static bool GetMouseButtonDown(int button) => buttons.Contains(button) && !previousButtons.Contains(button);
-        public static bool GetMouseButtonUp(int button) => !buttons.Contains(button) && previousButtons.Contains(button);
 
         static int MouseButtonOf(KeyCode key) => key >= KeyCode.Mouse0 && key <= KeyCode.Mouse6 ? key - KeyCode.Mouse0 : -1;
 
         public static bool GetKey(KeyCode key) => MouseButtonOf(key) >= 0 ? GetMouseButton(MouseButtonOf(key)) : keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) =>
             MouseButtonOf(key) >= 0 ? GetMouseButtonDown(MouseButtonOf(key)) : keys.Contains(key) && !previousKeys.Contains(key);
-        public static bool GetKeyUp(KeyCode key) =>
-            MouseButtonOf(key) >= 0 ? GetMouseButtonUp(MouseButtonOf(key)) : !keys.Contains(key) && previousKeys.Contains(key);
 
         public static float GetAxis(string axisName)
         {
@@ -55,7 +49,6 @@ namespace UnityEngine
             if (axisName == "Mouse ScrollWheel") return mouseScrollDelta.y;
             return axes.TryGetValue(axisName, out float value) ? value : 0f;
         }
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
 
         internal static void EndFrame()
         {
@@ -70,11 +63,8 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public enum KeyCode

@@ -31,8 +31,6 @@ namespace UnityEngine
         internal virtual string GetName() => objName;
         internal virtual void SetName(string value) { objName = value; }
 
-        public int GetInstanceID() => instanceId;
-
         static bool IsDead(Object o) => (object)o == null || o.destroyed;
 
         public static bool operator ==(Object a, Object b)
@@ -61,13 +59,6 @@ namespace UnityEngine
                 go.CollectHierarchy(all);
                 foreach (GameObject g in all) foreach (Component gc in g.components) gc.dying = true;
             }
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsDead(obj)) return;
-            Engine.DestroyNow(obj);
-            Engine.Purge();
         }
 
         public static void DontDestroyOnLoad(Object target)

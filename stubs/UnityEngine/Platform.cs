@@ -25,7 +25,6 @@ namespace UnityEngine
             Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") ?? Path.Combine(Directory.GetCurrentDirectory(), "persistent");
 
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-        public static bool isEditor => platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor;
         public static bool isPlaying => true;
         public static string dataPath { get; set; } = Directory.GetCurrentDirectory();
         public static int targetFrameRate { get; set; } = -1;
@@ -99,15 +98,11 @@ namespace UnityEngine
         public static Color color { get; set; } = Color.white;
         public static void DrawLine(Vector3 from, Vector3 to) { }
         public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawCube(Vector3 center, Vector3 size) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
     }
 
     // The UI is a screen-space overlay canvas, so GUI points are screen pixels.
     public static class GUIUtility
     {
         public static Vector2 ScreenToGUIPoint(Vector2 screenPoint) => screenPoint;
-        public static Vector2 GUIToScreenPoint(Vector2 guiPoint) => guiPoint;
     }
 }

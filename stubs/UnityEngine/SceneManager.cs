@@ -17,8 +17,6 @@ namespace UnityEngine.SceneManagement
 
         public string name => sceneName ?? string.Empty;
         public int buildIndex => index;
-        public bool isLoaded => index >= 0;
-        public bool IsValid() => index >= 0;
         public override string ToString() => name;
     }
 

@@ -60,9 +60,6 @@ namespace UnityEngine
             return DivideScale(Quaternion.Inverse(localRotationValue) * (p - localPositionValue), localScaleValue);
         }
 
-        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-        public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
-
         static Vector3 DivideScale(Vector3 v, Vector3 s) =>
             new Vector3(s.x != 0f ? v.x / s.x : 0f, s.y != 0f ? v.y / s.y : 0f, s.z != 0f ? v.z / s.z : 0f);
 
@@ -97,14 +94,7 @@ namespace UnityEngine
         }
 
         public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; (object)t != null; t = t.parentRef) if (t == parent) return true;
-            return false;
-        }
 
-        public int GetSiblingIndex() => (object)parentRef == null ? 0 : parentRef.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if ((object)parentRef == null) return;
@@ -112,8 +102,6 @@ namespace UnityEngine
             list.Remove(this);
             list.Insert(Mathf.Clamp(index, 0, list.Count), this);
         }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         // A child by name, or a path of names separated by '/'.
         public Transform Find(string name)

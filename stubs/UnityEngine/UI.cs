@@ -30,7 +30,6 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
         public Material material { get; set; }
         public RectTransform rectTransform => transform as RectTransform;
     }
@@ -38,19 +37,11 @@ namespace UnityEngine.UI
     public sealed class Image : Graphic
     {
         public Sprite sprite { get; set; }
-        public float fillAmount { get; set; } = 1f;
-        public bool preserveAspect { get; set; }
 
-        // The RectTransform takes the sprite's size in pixels.
-        public void SetNativeSize()
-        {
-            if (sprite != null) rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
-        }
     }
 
     public sealed class Text : Graphic
     {
         public string text { get; set; } = string.Empty;
-        public int fontSize { get; set; } = 14;
     }
 }
