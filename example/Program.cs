@@ -27,6 +27,7 @@ public static class Program
 
 		// A room's script, as it would queue it.
 		M.QAdd("sayblocked", M.player.transform, "Hello there.", null, null);
+		M.QAdd(ScriptCommands.walktoblocked, M.player.transform, new Vector3(7f, -7f, 0f));
 		M.QAdd(ScriptCommands.addinvlast, "Item_Bottle1", null);
 		M.QAdd(ScriptCommands.roomchangepoint, "garden", 1);
 		Play.Until(() => M.q.Count == 0 && SceneManager.GetActiveScene().name == "garden", 3000);
