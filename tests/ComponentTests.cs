@@ -48,6 +48,22 @@ public class ComponentTests : GameTest
 	}
 
 	[Fact]
+	public void APathFoundAgainThroughAShorterRouteIsTheShortest()
+	{
+		StartGame();
+		PolyNav2D.Polygon Box(float x0, float y0, float x1, float y1) => new PolyNav2D.Polygon(new[] { new Vector2(x0, y0), new Vector2(x0, y1), new Vector2(x1, y1), new Vector2(x1, y0) });
+		PolyNav2D.current.SetCustomMap(new PolyNav2D.PolyMap(Box(-10f, -10f, 10f, 10f), new[] { Box(1f, 0f, 5f, 3f), Box(-1f, -5f, 4f, -1f) }));
+		float length = -1f;
+		PolyNav2D.current.FindPath(new Vector2(2f, 6f), new Vector2(4f, -6f), path =>
+		{
+			length = 0f;
+			for (int i = 1; i < path.Length; i++) length += Vector2.Distance(path[i - 1], path[i]);
+		});
+		// Past the top block's right end the way is 13.41 long, past its left end and the lower block's corner 14.59.
+		Assert.Equal(13.41f, length, 2);
+	}
+
+	[Fact]
 	public void ClickToMoveSendsTheAgentToTheHeldMousePoint()
 	{
 		StartGame();
