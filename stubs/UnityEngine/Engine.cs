@@ -14,9 +14,8 @@
 // Objects created during a frame's messages get their Awake and Start at the next frame. Only active objects and
 // enabled behaviours get messages, and only after their Start. Each pass walks a snapshot of the components.
 //
-// All engine state is in static fields with initializers, so re-running every type initializer of this assembly
-// resets the engine. On .NET 10, `type.TypeInitializer.Invoke(null, null)` does NOT re-run an initializer that has
-// already run (it silently does nothing), so Engine.ResetStatics(gameAssembly, ...) is given to re-run them.
+// All engine state is in static fields, so the tests' Engine.ResetStatics(gameAssembly, ...) resets the engine and
+// the game between tests: every static field back to its default, then its initializer run again.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -42,8 +41,8 @@ namespace UnityEngine
             buildScenes = new List<(string name, Action build)>(scenes);
         }
 
-        // Re-runs the static field initializers of every (non-generic) type in this engine, then in the given
-        // assemblies in order (e.g. the game's), so a test starts from fresh statics.
+        // Resets the statics of every (non-generic) type in this engine, then in the given assemblies in order (e.g.
+        // the game's), so a test starts from fresh statics. (TypeInitializer.Invoke doesn't run an initializer again.)
         public static void ResetStatics(params Assembly[] assemblies)
         {
             var all = new List<Assembly> { typeof(Engine).Assembly };
