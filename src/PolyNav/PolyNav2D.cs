@@ -231,8 +231,6 @@ namespace PolyNav
             public float hCost;
             public PathNode parent;
 
-            public PathNode() { }
-
             public PathNode(Vector2 pos) { this.pos = pos; }
 
             public float fCost { get { return gCost + hCost; } }
