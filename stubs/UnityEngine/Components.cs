@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine: the built-in components the game uses: Camera, Collider2D (PolygonCollider2D,
-// BoxCollider2D), Renderer/SpriteRenderer, AudioSource and ParticleSystem. There is no renderer, no sound and no
+// BoxCollider2D), SpriteRenderer, AudioSource and ParticleSystem. There is no renderer, no sound and no
 // physics: these keep their values, and do the maths that the game reads back.
-using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -46,45 +44,34 @@ namespace UnityEngine
 
     // A 2D collider. Its shape goes through the transform (position, rotation, scale) into world space, where
     // OverlapPoint tests x and y. A disabled collider or one on an inactive object overlaps nothing, as in Unity.
-    public class Collider2D : Behaviour
+    public abstract class Collider2D : Behaviour
     {
-        public Vector2 offset { get; set; } = Vector2.zero;
+        internal abstract Vector2[] LocalPath();
 
-        internal virtual IEnumerable<Vector2[]> LocalPaths() => Enumerable.Empty<Vector2[]>();
-
-        IEnumerable<Vector3[]> WorldPaths()
-        {
-            Transform t = transform;
-            Vector2 o = offset;
-            return LocalPaths().Select(path => path.Select(p => t.TransformPoint(new Vector3(p.x + o.x, p.y + o.y, 0f))).ToArray());
-        }
+        Vector3[] WorldPath() => LocalPath().Select(p => transform.TransformPoint(p)).ToArray();
 
         // The world-space box around the shape (zero depth, at the transform's z).
         public Bounds bounds
         {
             get
             {
-                Vector3[] points = WorldPaths().SelectMany(p => p).ToArray();
-                var b = new Bounds(new Vector3(transform.position.x, transform.position.y, transform.position.z), Vector3.zero);
-                if (points.Length == 0) return b;
-                b = new Bounds(new Vector3(points[0].x, points[0].y, transform.position.z), Vector3.zero);
+                Vector3[] points = WorldPath();
+                var b = new Bounds(new Vector3(points[0].x, points[0].y, transform.position.z), Vector3.zero);
                 foreach (Vector3 p in points) b.Encapsulate(new Vector3(p.x, p.y, transform.position.z));
                 return b;
             }
         }
 
-        // Even-odd rule over all paths, so a path inside another is a hole.
+        // Even-odd rule.
         public bool OverlapPoint(Vector2 point)
         {
             if (!isActiveAndEnabled) return false;
             bool inside = false;
-            foreach (Vector3[] path in WorldPaths())
+            Vector3[] path = WorldPath();
+            for (int i = 0, j = path.Length - 1; i < path.Length; j = i++)
             {
-                for (int i = 0, j = path.Length - 1; i < path.Length; j = i++)
-                {
-                    Vector3 a = path[i], b = path[j];
-                    if ((a.y > point.y) != (b.y > point.y) && point.x < (b.x - a.x) * (point.y - a.y) / (b.y - a.y) + a.x) inside = !inside;
-                }
+                Vector3 a = path[i], b = path[j];
+                if ((a.y > point.y) != (b.y > point.y) && point.x < (b.x - a.x) * (point.y - a.y) / (b.y - a.y) + a.x) inside = !inside;
             }
             return inside;
         }
@@ -92,60 +79,31 @@ namespace UnityEngine
 
     public sealed class PolygonCollider2D : Collider2D
     {
-        List<Vector2[]> paths = new List<Vector2[]> { new Vector2[0] };
+        Vector2[] path = new Vector2[0];
 
-        // The first path, in local space (copied in and out, as Unity does).
-        public Vector2[] points { get => (Vector2[])paths[0].Clone(); set => paths[0] = (Vector2[])(value ?? new Vector2[0]).Clone(); }
+        // The outline in local space (copied in, as Unity does).
+        public Vector2[] points { set => path = (Vector2[])value.Clone(); }
 
-        public int pathCount
-        {
-            get => paths.Count;
-            set { while (paths.Count < value) paths.Add(new Vector2[0]); if (value >= 1 && paths.Count > value) paths.RemoveRange(value, paths.Count - value); }
-        }
-
-        internal override IEnumerable<Vector2[]> LocalPaths() => paths;
+        internal override Vector2[] LocalPath() => path;
     }
 
     public sealed class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = Vector2.one;
 
-        internal override IEnumerable<Vector2[]> LocalPaths()
+        internal override Vector2[] LocalPath()
         {
             float hx = size.x / 2f, hy = size.y / 2f;
-            yield return new[] { new Vector2(-hx, -hy), new Vector2(hx, -hy), new Vector2(hx, hy), new Vector2(-hx, hy) };
+            return new[] { new Vector2(-hx, -hy), new Vector2(hx, -hy), new Vector2(hx, hy), new Vector2(-hx, hy) };
         }
     }
 
-    public class Renderer : Component
+    public sealed class SpriteRenderer : Component
     {
         public bool enabled { get; set; } = true;
-        public int sortingOrder { get; set; } = 0;
-        public Material material { get; set; }
-        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
-    }
-
-    public sealed class SpriteRenderer : Renderer
-    {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
         public bool flipX { get; set; }
-
-        // The sprite's box (its size in pixels over pixelsPerUnit, around its pivot) through the transform.
-        public override Bounds bounds
-        {
-            get
-            {
-                if (sprite == null) return base.bounds;
-                Bounds local = sprite.bounds;
-                Vector3 lo = local.min, hi = local.max;
-                var b = new Bounds(transform.TransformPoint(lo), Vector3.zero);
-                b.Encapsulate(transform.TransformPoint(new Vector3(hi.x, lo.y, 0f)));
-                b.Encapsulate(transform.TransformPoint(new Vector3(lo.x, hi.y, 0f)));
-                b.Encapsulate(transform.TransformPoint(hi));
-                return b;
-            }
-        }
     }
 
     // No sound is made. Play() starts it (if it has a clip and is active and enabled); it plays for the clip's length
@@ -188,9 +146,6 @@ namespace UnityEngine
 
         public bool isPlaying => playing;
         public void Play() { playing = true; }
-        public void Play(bool withChildren) { playing = true; }
         public void Stop() { playing = false; }
-        public void Stop(bool withChildren) { playing = false; }
-        public void Clear() { }
     }
 }

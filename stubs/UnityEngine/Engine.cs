@@ -5,7 +5,7 @@
 //     SceneManager.LoadScene(0);                                                 // applied at the start of the next Frame
 //     while (!Application.quitRequested) Engine.Frame(0.02f);
 // A frame, in Unity's order:
-//  1. Destroy calls and a scene load asked for outside a frame are applied; root Canvases are laid out on the screen;
+//  1. Destroy calls and a scene load asked for outside a frame are applied;
 //  2. Awake then OnEnable (if enabled) of every component created since the last frame, on active objects;
 //  3. Start of every awoken, active and enabled behaviour that has not started (an IEnumerator Start is a coroutine);
 //  4. FixedUpdate once per whole 0.02 s step of scaled time (deltaTime * timeScale accumulated);
@@ -29,7 +29,7 @@ namespace UnityEngine
     {
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<Component> components = new List<Component>();
-        internal static List<Object> toDestroy = new List<Object>();
+        internal static List<GameObject> toDestroy = new List<GameObject>();
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         internal static List<(string name, Action build)> buildScenes = new List<(string name, Action build)>();
         static double fixedAccumulator = 0.0;
@@ -71,8 +71,6 @@ namespace UnityEngine
             Time.BeginFrame(deltaTime);
             ApplyDestroys();
             SceneManager.ApplyPendingLoad(true);
-            foreach (Component c in components.ToArray())
-                if (c is Canvas canvas && !canvas.destroyed) canvas.Layout();
 
             // Awake and OnEnable.
             foreach (Component c in components.ToArray())
@@ -145,43 +143,29 @@ namespace UnityEngine
         {
             while (toDestroy.Count > 0)
             {
-                Object[] batch = toDestroy.ToArray();
+                GameObject[] batch = toDestroy.ToArray();
                 toDestroy.Clear();
-                foreach (Object o in batch) DestroyNow(o);
+                foreach (GameObject go in batch) DestroyNow(go);
             }
             Purge();
         }
 
-        // OnDisable, then OnDestroy, then the object is gone (and compares equal to null).
-        internal static void DestroyNow(Object o)
+        // OnDisable, then the object is gone (and compares equal to null).
+        internal static void DestroyNow(GameObject root)
         {
-            if (o.destroyed) return;
-            if (o is GameObject root)
+            if (root.destroyed) return;
+            var all = new List<GameObject>();
+            root.CollectHierarchy(all);
+            foreach (GameObject go in all) foreach (Component c in go.components) c.dying = true;
+            foreach (GameObject go in all) foreach (Component c in go.components.ToArray()) RefreshEnabled(c);
+            Transform t = root.transformRef;
+            t.parentRef?.children.Remove(t);
+            t.parentRef = null;
+            foreach (GameObject go in all)
             {
-                var all = new List<GameObject>();
-                root.CollectHierarchy(all);
-                foreach (GameObject go in all) foreach (Component c in go.components) c.dying = true;
-                foreach (GameObject go in all) foreach (Component c in go.components.ToArray()) RefreshEnabled(c);
-                foreach (GameObject go in all) foreach (Component c in go.components.ToArray()) if (c.awoken) c.Send("OnDestroy");
-                Transform t = root.transformRef;
-                t.parentRef?.children.Remove(t);
-                t.parentRef = null;
-                foreach (GameObject go in all)
-                {
-                    go.destroyed = true;
-                    foreach (Component c in go.components) c.destroyed = true;
-                }
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
             }
-            else if (o is Component c)
-            {
-                if (c is Transform) { Debug.LogError("Destroying the Transform of " + c.name + " is not allowed."); return; }
-                c.dying = true;
-                RefreshEnabled(c);
-                if (c.awoken) c.Send("OnDestroy");
-                c.gameObjectRef.components.Remove(c);
-                c.destroyed = true;
-            }
-            else o.destroyed = true;
         }
 
         internal static void Purge()
@@ -192,20 +176,9 @@ namespace UnityEngine
 
         internal static void StepCoroutine(Coroutine co)
         {
-            co.waitFor = null;
-            while (!co.done)
-            {
-                if (co.stack.Count == 0) { co.done = true; return; }
-                IEnumerator top = co.stack.Peek();
-                if (!top.MoveNext()) { co.stack.Pop(); continue; }
-                object yielded = top.Current;
-                if (yielded is IEnumerator nested) { co.stack.Push(nested); continue; }
-                co.resumeFrame = Time.frameCount + 1;
-                co.resumeTime = 0.0;
-                if (yielded is WaitForSeconds wait) co.resumeTime = Time.timeValue + wait.seconds;
-                else if (yielded is Coroutine other) co.waitFor = other;
-                return;
-            }
+            if (!co.routine.MoveNext()) { co.done = true; return; }
+            co.resumeFrame = Time.frameCount + 1;
+            co.resumeTime = co.routine.Current is WaitForSeconds wait ? Time.timeValue + wait.seconds : 0.0;
         }
 
         static void RunCoroutines()
@@ -215,7 +188,6 @@ namespace UnityEngine
                 if (co.done) continue;
                 if (co.owner.destroyed || !co.owner.gameObjectRef.activeInHierarchy) { co.done = true; continue; }
                 if (Time.frameCount < co.resumeFrame || Time.timeValue + 1e-5 < co.resumeTime) continue;
-                if (co.waitFor != null && !co.waitFor.done) continue;
                 StepCoroutine(co);
             }
             coroutines.RemoveAll(co => co.done);
@@ -225,7 +197,6 @@ namespace UnityEngine
     public static class Time
     {
         internal static float deltaTimeValue = 0f;
-        internal static float unscaledDeltaTimeValue = 0f;
         internal static double timeValue = 0.0;
         internal static double unscaledTimeValue = 0.0;
         internal static double levelLoadTime = 0.0;
@@ -235,16 +206,14 @@ namespace UnityEngine
 
         // The frame's delta times timeScale; inside FixedUpdate, fixedDeltaTime.
         public static float deltaTime => inFixedUpdate ? fixedDeltaTime : deltaTimeValue;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float time => (float)timeValue;
+        public static float fixedDeltaTime { get; } = 0.02f;
         public static float timeSinceLevelLoad => (float)(timeValue - levelLoadTime);
-        public static int frameCount => frameCountValue;
+        internal static int frameCount => frameCountValue;
         public static float timeScale { get => timeScaleValue; set => timeScaleValue = Math.Max(0f, value); }
 
         internal static void BeginFrame(float deltaTime)
         {
             frameCountValue++;
-            unscaledDeltaTimeValue = deltaTime;
             deltaTimeValue = deltaTime * timeScaleValue;
             timeValue += deltaTimeValue;
             unscaledTimeValue += deltaTime;

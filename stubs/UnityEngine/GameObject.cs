@@ -22,8 +22,6 @@ namespace UnityEngine
         internal bool dontDestroyOnLoad = false;
         internal string tagValue = "Untagged";
 
-        public int layer { get; set; } = 0;
-
         public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
@@ -54,9 +52,7 @@ namespace UnityEngine
         }
 
         public Transform transform => transformRef;
-        public GameObject gameObject => this;
-        public string tag { get => tagValue; set => tagValue = value; }
-        public bool CompareTag(string tag) => tagValue == tag;
+        public string tag { set => tagValue = value; }
 
         public bool activeSelf => activeSelfValue;
         public bool activeInHierarchy
@@ -106,20 +102,16 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
-                throw new ArgumentException("AddComponent: " + type + " is not a concrete component type.");
-            if (typeof(Transform).IsAssignableFrom(type))
+            if (type == typeof(RectTransform))
             {
-                if (type == typeof(RectTransform)) MakeRectTransform();
+                MakeRectTransform();
                 return transformRef;
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (needed != null && !needed.IsAbstract && (object)GetComponent(needed) == null) AddComponent(needed);
+                if ((object)GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             if (typeof(Canvas).IsAssignableFrom(type) || typeof(UI.Graphic).IsAssignableFrom(type)) MakeRectTransform();
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
-            if (c is Canvas canvas) canvas.Layout();
             return c;
         }
 
@@ -158,42 +150,14 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
+        // Depth first, this object first; only active objects.
+        public T GetComponentInChildren<T>()
         {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-
-        // Depth first, this object first; only active objects unless includeInactive.
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            if (!includeInactive && !activeInHierarchy) return default;
+            if (!activeInHierarchy) return default;
             foreach (Component c in components) if (c is T t) return t;
             foreach (Transform child in transformRef.children)
             {
-                T found = child.gameObjectRef.GetComponentInChildren<T>(includeInactive);
-                if (found != null) return found;
-            }
-            return default;
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var all = new List<GameObject>();
-            CollectHierarchy(all);
-            var found = new List<T>();
-            foreach (GameObject go in all)
-                if (includeInactive || go.activeInHierarchy) found.AddRange(go.components.OfType<T>());
-            return found.ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transformRef; (object)t != null; t = t.parentRef)
-            {
-                T found = t.gameObjectRef.GetComponent<T>();
+                T found = child.gameObjectRef.GetComponentInChildren<T>();
                 if (found != null) return found;
             }
             return default;

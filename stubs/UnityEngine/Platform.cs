@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the platform around the game: Application, Screen, Display, Cursor, Debug,
-// Gizmos and GUIUtility. The host may set Application.platform/dataPath/persistentDataPath and Screen.width/height;
-// it reads Application.quitRequested to end when the game quits.
+// Gizmos and GUIUtility. The host may set Application.platform and dataPath; it reads Application.quitRequested to
+// end when the game quits.
 using System;
 using System.IO;
 
@@ -9,8 +9,6 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
         WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
@@ -25,16 +23,14 @@ namespace UnityEngine
             Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") ?? Path.Combine(Directory.GetCurrentDirectory(), "persistent");
 
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-        public static bool isPlaying => true;
         public static string dataPath { get; set; } = Directory.GetCurrentDirectory();
         public static int targetFrameRate { get; set; } = -1;
 
-        // Where saves and prefs go: $PERSISTENT_DATA_PATH if set, else <current directory>/persistent, unless the host
-        // sets another. Reading it makes sure the directory exists.
+        // Where saves and prefs go: $PERSISTENT_DATA_PATH if set, else <current directory>/persistent. Reading it makes
+        // sure the directory exists.
         public static string persistentDataPath
         {
             get { Directory.CreateDirectory(persistentDataPathValue); return persistentDataPathValue; }
-            set => persistentDataPathValue = value;
         }
 
         // Set by Quit(); the host ends when it sees it.
@@ -47,7 +43,6 @@ namespace UnityEngine
     {
         public int width { get; set; }
         public int height { get; set; }
-        public override string ToString() => width + " x " + height;
     }
 
     public static class Screen
@@ -70,8 +65,8 @@ namespace UnityEngine
     {
         public static Display main = new Display();
 
-        public int systemWidth { get; set; } = 1920;
-        public int systemHeight { get; set; } = 1080;
+        public int systemWidth { get; } = 1920;
+        public int systemHeight { get; } = 1080;
     }
 
     public static class Cursor
@@ -83,19 +78,13 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message ?? "Null");
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + (message ?? "Null"));
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Console.WriteLine("Error: " + (message ?? "Null"));
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
     }
 
     // There is no editor view: Gizmos draw nothing.
     public static class Gizmos
     {
-        public static Color color { get; set; } = Color.white;
         public static void DrawLine(Vector3 from, Vector3 to) { }
         public static void DrawSphere(Vector3 center, float radius) { }
     }

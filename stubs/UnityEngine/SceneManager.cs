@@ -1,9 +1,9 @@
 // Stand-in for the Unity engine: scenes. Scenes are not files: the host gives the build's scene list as names with
 // the code that builds each room (Engine.SetBuildScenes). LoadScene takes effect at the end of the current frame, or,
 // when called outside a frame, at the start of the next Engine.Frame: every object not kept by DontDestroyOnLoad is
-// destroyed (OnDisable, OnDestroy), the scene becomes the active one, timeSinceLevelLoad restarts, and the host's
+// destroyed (OnDisable), the scene becomes the active one, timeSinceLevelLoad restarts, and the host's
 // build code for it runs (the objects it creates belong to the new scene and get Awake at the next frame).
-// Before the first load the active scene has the name "" and build index -1. An unknown scene is logged, not loaded.
+// Before the first load the active scene has the name "". An unknown scene is logged, not loaded.
 using UnityEngine;
 
 namespace UnityEngine.SceneManagement
@@ -11,18 +11,15 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         readonly string sceneName;
-        readonly int index;
 
-        internal Scene(string name, int buildIndex) { sceneName = name; index = buildIndex; }
+        internal Scene(string name) { sceneName = name; }
 
         public string name => sceneName ?? string.Empty;
-        public int buildIndex => index;
-        public override string ToString() => name;
     }
 
     public static class SceneManager
     {
-        static Scene activeScene = new Scene(string.Empty, -1);
+        static Scene activeScene = new Scene(string.Empty);
         static int pendingLoad = -1;
 
         public static int sceneCountInBuildSettings => Engine.buildScenes.Count;
@@ -36,15 +33,7 @@ namespace UnityEngine.SceneManagement
             pendingLoad = index;
         }
 
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            if (sceneBuildIndex < 0 || sceneBuildIndex >= Engine.buildScenes.Count)
-            {
-                Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded: the build has " + Engine.buildScenes.Count + " scenes.");
-                return;
-            }
-            pendingLoad = sceneBuildIndex;
-        }
+        public static void LoadScene(int sceneBuildIndex) { pendingLoad = sceneBuildIndex; }
 
         internal static void ApplyPendingLoad(bool atFrameStart)
         {
@@ -54,7 +43,7 @@ namespace UnityEngine.SceneManagement
             foreach (GameObject go in Engine.objects.ToArray())
                 if (!go.destroyed && (object)go.transformRef.parentRef == null && !go.dontDestroyOnLoad) Engine.DestroyNow(go);
             Engine.Purge();
-            activeScene = new Scene(Engine.buildScenes[index].name, index);
+            activeScene = new Scene(Engine.buildScenes[index].name);
             Time.LevelLoaded(atFrameStart);
             Engine.buildScenes[index].build?.Invoke();
         }

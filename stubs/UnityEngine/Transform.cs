@@ -2,15 +2,13 @@
 //
 // A transform keeps its local position, rotation and scale; world values go through the parents:
 // world point = parent.TransformPoint(localPosition), TransformPoint(p) = localRotation * (localScale ⊙ p) +
-// localPosition, then on through the parent's parent. Setting `parent` or calling SetParent(p) keeps the world
-// position, rotation and scale, as Unity's default does. A RectTransform has a sizeDelta around its pivot; its
-// anchors are always the middle of the parent, so anchoredPosition is the local position's x and y.
-using System.Collections;
+// localPosition, then on through the parent's parent. SetParent(p) keeps the world position, rotation and scale, as
+// Unity's default does. A RectTransform has a sizeDelta around its middle.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 localPositionValue = Vector3.zero;
         internal Quaternion localRotationValue = Quaternion.identity;
@@ -21,7 +19,6 @@ namespace UnityEngine
         internal Transform() { }
 
         public Vector3 localPosition { get => localPositionValue; set => localPositionValue = value; }
-        public Quaternion localRotation { get => localRotationValue; set => localRotationValue = Quaternion.Normalized(value); }
         public Vector3 localScale { get => localScaleValue; set => localScaleValue = value; }
         public Vector3 localEulerAngles { get => localRotationValue.eulerAngles; set => localRotationValue = Quaternion.Euler(value); }
 
@@ -44,9 +41,8 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => (object)parentRef == null ? localScaleValue : Vector3.Scale(parentRef.lossyScale, localScaleValue);
 
-        public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+        public Vector3 up => rotation * Vector3.up;
+        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 point)
         {
@@ -63,20 +59,16 @@ namespace UnityEngine
         static Vector3 DivideScale(Vector3 v, Vector3 s) =>
             new Vector3(s.x != 0f ? v.x / s.x : 0f, s.y != 0f ? v.y / s.y : 0f, s.z != 0f ? v.z / s.z : 0f);
 
-        public Transform parent { get => parentRef; set => SetParent(value, true); }
+        public Transform parent => parentRef;
 
         public Transform root
         {
             get { Transform t = this; while ((object)t.parentRef != null) t = t.parentRef; return t; }
         }
 
-        public void SetParent(Transform parent) => SetParent(parent, true);
-
-        public void SetParent(Transform parent, bool worldPositionStays)
+        public void SetParent(Transform parent)
         {
             if ((object)parent == parentRef) return;
-            for (Transform t = parent; (object)t != null; t = t.parentRef)
-                if (t == this) { Debug.LogError("SetParent: " + name + " can't be its own ancestor."); return; }
             bool wasActive = gameObjectRef.activeInHierarchy;
             Vector3 worldPosition = position;
             Quaternion worldRotation = rotation;
@@ -84,12 +76,9 @@ namespace UnityEngine
             parentRef?.children.Remove(this);
             parentRef = parent;
             parent?.children.Add(this);
-            if (worldPositionStays)
-            {
-                position = worldPosition;
-                rotation = worldRotation;
-                localScaleValue = (object)parent == null ? worldScale : DivideScale(worldScale, parent.lossyScale);
-            }
+            position = worldPosition;
+            rotation = worldRotation;
+            localScaleValue = (object)parent == null ? worldScale : DivideScale(worldScale, parent.lossyScale);
             if (wasActive != gameObjectRef.activeInHierarchy) gameObjectRef.HierarchyActiveChanged();
         }
 
@@ -103,22 +92,6 @@ namespace UnityEngine
             list.Insert(Mathf.Clamp(index, 0, list.Count), this);
         }
 
-        // A child by name, or a path of names separated by '/'.
-        public Transform Find(string name)
-        {
-            Transform t = this;
-            foreach (string part in name.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform child in t.children) if (child.name == part) { next = child; break; }
-                if ((object)next == null) return null;
-                t = next;
-            }
-            return t;
-        }
-
-        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
@@ -126,13 +99,6 @@ namespace UnityEngine
             if (direction.sqrMagnitude < 1e-12f) return;
             rotation = Quaternion.LookRotation(direction, worldUp);
         }
-
-        public void Translate(Vector3 translation) => position += rotation * translation;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 eulers) => localRotation = localRotationValue * Quaternion.Euler(eulers);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         internal override void ResetForCopy(GameObject owner)
         {
@@ -147,13 +113,6 @@ namespace UnityEngine
         internal RectTransform() { }
 
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
-
-        public Vector2 anchoredPosition
-        {
-            get => new Vector2(localPositionValue.x, localPositionValue.y);
-            set => localPositionValue = new Vector3(value.x, value.y, localPositionValue.z);
-        }
+        public Rect rect => new Rect(-0.5f * sizeDelta.x, -0.5f * sizeDelta.y, sizeDelta.x, sizeDelta.y);
     }
 }
