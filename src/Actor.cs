@@ -36,9 +36,9 @@ public class Actor : MonoBehaviour {
 	public float spriteAlpha = 1f;
 	public int ai;
 
-	const int idleWait = 250; // 5 s standing still (50 fixed steps a second) before the idle animations
-	const float folDist = 2f; // a follower walks after the player once further than this (folchar2: one more)
-	const float sayHeight = 4f; // the line is shown this far above the speaker's feet
+	int idleWait = 250; // 5 s standing still (50 fixed steps a second) before the idle animations
+	float folDist = 2f; // a follower walks after the player once further than this (folchar2: one more)
+	float sayHeight = 4f; // the line is shown this far above the speaker's feet
 	PolyNavAgent agent;
 	bool walkBlocked, sayBlocked, aniOnce, padWalking;
 	bool wasShown = true, shadowWanted = true;
@@ -271,7 +271,8 @@ public class Actor : MonoBehaviour {
 		if (a == null) { return; }
 		if (speaker != null && speaker != a) { speaker.EndSay(); }
 		speaker = a;
-		string line = M.GetTrans(text ?? string.Empty);
+		if (text == null) { text = string.Empty; }
+		string line = M.GetTrans(text);
 		a.sayTimer = 40 + 4 * line.Length; // fixed steps
 		a.sayBlocked = blocked;
 		a.sayAni = s3;

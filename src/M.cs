@@ -546,8 +546,8 @@ public class M : MonoBehaviour {
 			if (dd == 0 && (string)q[0] == Q.setstopped)                  { Actor chercha = ((Transform)q1[0]).GetComponent<Actor>(); chercha.stoppedAni = (string)q2[0]; chercha.FixedUpdate(); QRem (); dd = 1; Debug.Log("ani stopped"); } // stopped
 			if (dd == 0 && (string)q[0] == "pos")                         { ((Transform)q1[0]).position = (Vector3)q2[0]; QRem(); dd = 1; Debug.Log("pos"); } // changing pos
 			if (dd == 0 && (string)q[0] == "pos2d")                       { ((Transform)q1[0]).position = new Vector3(((Vector3)q2[0]).x, ((Vector3)q2[0]).y, ((Transform)q1[0]).position.z); QRem(); dd = 1; Debug.Log("pos"); } // changing pos, keeping z
-			if (dd == 0 && (string)q[0] == Q.FollowOne)                        { folchar1 = null; if (q1[0] != null) { folchar1 = ((Transform)q1[0]).GetComponent<Actor>(); } QRem (); dd = 1; Debug.Log("fol1"); } // following actor
-			if (dd == 0 && (string)q[0] == Q.FollowTwo)                        { folchar2 = null; if (q1[0] != null) { folchar2 = ((Transform)q1[0]).GetComponent<Actor>(); } QRem (); dd = 1; Debug.Log("fol2"); } // following actor (fol2)
+			if (dd == 0 && (string)q[0] == Q.FollowOne)                   { folchar1 = null; if (q1[0] != null) { folchar1 = ((Transform)q1[0]).GetComponent<Actor>(); } QRem (); dd = 1; Debug.Log("fol1"); } // following actor
+			if (dd == 0 && (string)q[0] == Q.FollowTwo)                   { folchar2 = null; if (q1[0] != null) { folchar2 = ((Transform)q1[0]).GetComponent<Actor>(); } QRem (); dd = 1; Debug.Log("fol2"); } // following actor (fol2)
 			if (dd == 0 && (string)q[0] == "rot")                         { ((Transform)q1[0]).eulerAngles = (Vector3)q2[0]; QRem(); dd = 1; Debug.Log("rot"); } // setting rotation
 			if (dd == 0 && (string)q[0] == Q.screenshake)                 { shakeScreen = (int)q1[0]; QRem(); dd = 1; Debug.Log("screenshake"); } // screenshake
 			if (dd == 0 && (string)q[0] == Q.Twirl)                       { goTwirl = (float)q1[0]; QRem(); dd = 1; Debug.Log("twirl"); } // twirl

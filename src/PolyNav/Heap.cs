@@ -1,7 +1,9 @@
 namespace PolyNav
 {
 
-    // A binary min-heap: the item that CompareTo puts first comes out first.
+    /// <summary>
+    /// A binary min-heap: the item that CompareTo puts first comes out first.
+    /// </summary>
     public class Heap<T> where T : IHeapItem<T>
     {
         T[] items;

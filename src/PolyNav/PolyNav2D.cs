@@ -5,13 +5,15 @@ using UnityEngine;
 namespace PolyNav
 {
 
-    // The walkable map (an outline with holes) and its graph of nodes near the polygons' corners.
+    /// <summary>
+    /// The walkable map (an outline with holes) and its graph of nodes near the polygons' corners.
+    /// </summary>
     public class PolyNav2D : MonoBehaviour
     {
         public float inflateRadius = 0.1f;  // how far a node sits from its corner, on the walkable side
 
-        // The ones awake or enabled, in that order. It has an initializer, so re-running the static
-        // initializers (as the tests do between tests) forgets the old ones.
+        // The maps awake or enabled, in that order; a map leaves the list when it is disabled, and a
+        // destroyed one when current is next read.
         static List<PolyNav2D> instances = new List<PolyNav2D>();
         PolyMap map;
         List<PathNode> nodes = new List<PathNode>();
@@ -216,7 +218,11 @@ namespace PolyNav
             public PolyMap(Polygon outline, Polygon[] holes)
             {
                 this.outline = outline;
-                this.holes = holes ?? new Polygon[0];
+                if (holes == null)
+                {
+                    holes = new Polygon[0];
+                }
+                this.holes = holes;
                 polygons = new Polygon[this.holes.Length + 1];
                 polygons[0] = outline;
                 this.holes.CopyTo(polygons, 1);

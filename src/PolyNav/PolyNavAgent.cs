@@ -5,7 +5,9 @@ using UnityEngine;
 namespace PolyNav
 {
 
-    // Walks its transform along paths from PolyNav2D.current.
+    /// <summary>
+    /// Walks its transform along paths from PolyNav2D.current.
+    /// </summary>
     public class PolyNavAgent : MonoBehaviour
     {
         public float maxSpeed = 3.5f;  // units per second
@@ -76,7 +78,10 @@ namespace PolyNav
             transform.position = new Vector3(pos.x, pos.y, transform.position.z);
             if (path.Count == 0)
             {
-                OnDestinationReached?.Invoke();
+                if (OnDestinationReached != null)
+                {
+                    OnDestinationReached();
+                }
             }
         }
 
@@ -92,7 +97,10 @@ namespace PolyNav
             raisingInvalid = true;
             try
             {
-                OnDestinationInvalid?.Invoke();
+                if (OnDestinationInvalid != null)
+                {
+                    OnDestinationInvalid();
+                }
             }
             finally
             {
