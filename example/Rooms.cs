@@ -35,6 +35,8 @@ public static class Rooms
 		GameObject lamp = new GameObject("Lamp");
 		lamp.AddComponent<SpriteRenderer>().sprite = Blank(16, 16);
 		lamp.AddComponent<SaveMe>();
+		// Its glow plays as the room loads, as on awake.
+		lamp.AddComponent<ParticleSystem>().Play();
 		GameObject area = new GameObject("ShowIcons");
 		area.AddComponent<PolygonCollider2D>().points = Square(-10f, -10f, 0f, 10f);
 		area.AddComponent<AffectArea>();

@@ -233,7 +233,7 @@ public class SceneChanger : MonoBehaviour
             if(aff != null) aff.isEnabled = M.GetBool(prefix + "aff_enabled");
 
             if(parti != null)
-                if(M.GetBool(prefix + "part_enabled") == true) parti.Play();
+                if(M.GetBool(prefix + "part_enabled") == true) parti.Play(); else parti.Stop();
 
 
             if(spr != null) spr.enabled = M.GetBool(prefix + "spr_enabled");

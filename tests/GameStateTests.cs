@@ -99,6 +99,7 @@ public class GameStateTests : GameTest
 		Assert.Equal(Dirs.Left, Player.Anims.curDir);
 		Hotspot tree = GameObject.Find("Tree").GetComponent<Hotspot>();
 		Run(Q.sprrendenabled, Lamp, false);
+		Run(Q.partstop, Lamp.GetComponent<ParticleSystem>());
 		Run(Q.sethotspotname, tree, "Oak");
 		tree.isEnabled = false;
 
@@ -109,6 +110,7 @@ public class GameStateTests : GameTest
 
 		tree = GameObject.Find("Tree").GetComponent<Hotspot>();
 		Assert.False(Lamp.enabled);
+		Assert.False(Lamp.GetComponent<ParticleSystem>().isPlaying);
 		Assert.Equal("Oak", tree.descName);
 		Assert.False(tree.isEnabled);
 	}
