@@ -484,7 +484,7 @@ public class M : MonoBehaviour {
 			if (dd == 0 && (string)q[0] == Q.newgame)                   { NewGame(); QRem(); dd = 1; Debug.Log("new game");                                }
 			if (dd == 0 && (string)q[0] == Q.loadgame)                  { LoadGame(); QRem(); dd = 1; Debug.Log("load game");                              }
 			if (dd == 0 && (string)q[0] == Q.quitgame)                  { Application.Quit(); QRem(); dd = 1; Debug.Log("quit game");                      }
-			if (dd == 0 && (string)q[0] == Q.achieve)                   { SteamStuff.UnlockAchievement((string)q1[0]); Debug.Log("achievement " + ((string)q1[0])); QRem(); dd = 1; } // steam achievement
+			if (dd == 0 && (string)q[0] == Q.achieve)                   { SteamStuff.UnlockAchievement((string)q1[0]); Debug.Log("achievement " + q1[0]); QRem(); dd = 1; } // steam achievement
 			if (dd == 0 && (string)q[0] == Q.addinvfirst)               { AddInventory((string)q1[0],(Transform)q2[0], true); QRem(); dd = 1; Debug.Log("add inv first"); } // etc see add inventory function
 			// Queue arguments are cast without checks, so unused optional slots must hold null and
 			// used ones the exact type, or the cast throws.
@@ -521,7 +521,7 @@ public class M : MonoBehaviour {
 				// waiting in it.
 				player.currentRoom = goScene; if (SceneManager.GetActiveScene().name == goScene) { GameObject[] enters = GameObject.FindGameObjectsWithTag ("EnterPoint"); foreach (GameObject en in enters) { EnterPoint eon = en.GetComponent<EnterPoint> (); if (eon.enterID == enterID) { lastEnterPoint = eon; player.transform.position = new Vector3 (eon.transform.position.x, eon.transform.position.y, player.transform.position.z); if (eon.enterdir != Dirs.None) { player.Anims.curDir = eon.enterdir; } QAdd (Q.wait, 2); if (eon.enterdir != Dirs.None) { QAdd (Q.dir, player.transform, eon.enterdir); } QAdd (Q.pos, player.transform, player.transform.position); QAdd (Q.wait, 2); if (eon.walkabit.magnitude > 0.5f) { QAdd (Q.walkto, player.transform, eon.transform.position + eon.walkabit); } } }  QRem ();  dd = 1; Debug.Log("room change to point!"); enterID = -1; } else { qtimer = 1; }	 dd = 1; } //waits until the target room is loaded, then places the player at the enter point with the matching id
 			if (dd == 0 && (string)q[0] == Q.dir)                       { Actor chercha = ((Transform)q1[0]).GetComponent<Actor>(); chercha.Anims.curDir = (Dirs)q2[0]; chercha.walkTurn = 20; if (chercha.Anims.curDir == Dirs.Left) { chercha.spr.sprite = chercha.Anims.currentSprite.left[chercha.Anims.currentSprite.currentFrame]; } if (chercha.Anims.curDir == Dirs.Right) { chercha.spr.sprite = chercha.Anims.currentSprite.right[chercha.Anims.currentSprite.currentFrame]; } if (chercha.Anims.curDir == Dirs.Up) { chercha.spr.sprite = chercha.Anims.currentSprite.up[chercha.Anims.currentSprite.currentFrame]; } if (chercha.Anims.curDir == Dirs.Down) { chercha.spr.sprite = chercha.Anims.currentSprite.down[chercha.Anims.currentSprite.currentFrame]; } chercha.spr.flipX = false; if (chercha.Anims.currentSprite.leftIsRightInverted && chercha.Anims.curDir == Dirs.Left) { chercha.spr.flipX = true; } QRem(); dd = 1; Debug.Log("dir"); }
-			if (dd == 0 && (string)q[0] == "forcedir")                  { Actor chercha = ((Transform)q1[0]).GetComponent<Actor>(); chercha.forceDir = (Dirs)q2[0]; QRem(); dd = 1; Debug.Log("forcedir"); } //this will force direction
+			if (dd == 0 && (string)q[0] == "forcedir")                  { ((Transform)q1[0]).GetComponent<Actor>().forceDir = (Dirs)q2[0]; QRem(); dd = 1; Debug.Log("forcedir"); } //this will force direction
 			if (dd == 0 && (string)q[0] == Q.sethotspotname)            { SetHotspotName((Hotspot)q1[0], (string)q2[0]); QRem(); dd = 1; Debug.Log("hotspotname"); } //this sets the hotspot name
 			if (dd == 0 && (string)q[0] == Q.gomusic)                   { gomusic = (int)q1[0]; QRem(); dd = 1; Debug.Log("gomusic"); } //this switches the music
 			if (dd == 0 && (string)q[0] == "roomxy")                    { Actor.GlobalActorRoomXY((Transform)q1[0],(string)q2[0],(float)q3[0],(float)q4[0]); QRem(); dd = 1; Debug.Log("roomxy"); } // actor room teleport function
@@ -532,7 +532,7 @@ public class M : MonoBehaviour {
 			if (dd == 0 && (string)q[0] == "stopskip")                  { skipCut = false; skiptimer = 0; Time.timeScale = 1f; QRem(); dd = 1; Debug.Log("stopskip"); } //stops skipping
 			if (dd == 0 && (string)q[0] == Q.forcemusic)                { forcemusic = (int)q1[0]; QRem(); dd = 1; Debug.Log("forcemusic"); }
 			if (dd == 0 && (string)q[0] == Q.dothing)                   { Sequences.doThing = (int)q1[0]; QRem(); dd = 1; Debug.Log("dothing " + Sequences.doThing.ToString()); } // sets a global puzzle variable
-			if (dd == 0 && (string)q[0] == Q.actoralpha)                { Actor pee = ((Transform)q1[0]).GetComponent<Actor>(); pee.spriteAlpha = (float)q2[0]; QRem(); dd = 1; Debug.Log("actoralpha"); } // actor sprite transparency
+			if (dd == 0 && (string)q[0] == Q.actoralpha)                { ((Transform)q1[0]).GetComponent<Actor>().spriteAlpha = (float)q2[0]; QRem(); dd = 1; Debug.Log("actoralpha"); } // actor sprite transparency
 			if (dd == 0 && (string)q[0] == Q.forceani)                    { Actor chercha = ((Transform)q1[0]).GetComponent<Actor>(); chercha.forceAni = (string)q2[0]; if (chercha.forceAni.Length > 0) { Actor.SetAnimation (chercha.transform, chercha.forceAni, -1, -1, false); } QRem (); dd = 1; Debug.Log("forceani"); } //forcing animation on/off
 			if (dd == 0 && (string)q[0] == Q.forceanionceblocked)           { Actor chercha = ((Transform)q1[0]).GetComponent<Actor>(); chercha.forceAni = (string)q2[0]; if (chercha.forceAni.Length > 0) { Actor.SetAnimation (chercha.transform, chercha.forceAni, -1, -1, true); } qtimer = 2; QRem (); dd = 1; Debug.Log("forceanionceblocked"); } //forcing animation once and waiting for it to finish
 			if (dd == 0 && (string)q[0] == Q.setaniframe)                  { Actor.SetAnimFrame (((Transform)q1[0]), (int)q2[0]); QRem (); dd = 1; Debug.Log("aniframe"); } // forcing frames to control animation if needed
@@ -574,7 +574,7 @@ public class M : MonoBehaviour {
 			if (dd == 0 && (string)q[0] == "turntopos2")                  { qtimer = 1; lerpfloat = Mathf.Lerp(lerpfloat, 1f, (float)q3[0] * 0.5f); Quaternion rot2 = ((Transform)q1[0]).rotation; float dot = Vector3.Dot (((Transform)q1[0]).up, (Vector3)q2[0] - ((Transform)q1[0]).position); Vector3 project = (Vector3)q2[0] - ((Transform)q1[0]).up * dot; ((Transform)q1[0]).LookAt (project, ((Transform)q1[0]).up); Quaternion rot3 = ((Transform)q1[0]).rotation; ((Transform)q1[0]).rotation = rot2; ((Transform)q1[0]).rotation = Quaternion.Lerp (((Transform)q1[0]).rotation, rot3, (float)q3[0] * lerpfloat); if (Quaternion.Angle (rot2, rot3) <= 5f && Quaternion.Angle (rot2, rot3) >= -5f) { QRem (); lerpfloat = 0f; } dd = 1; } //eased turn towards a position
 			// Works out the end rotation and leaves it to a "rotlerp" inserted just behind this
 			// item, which does the turning.
-			if (dd == 0 && (string)q[0] == "turnto")                      { qtimer = 0; Quaternion rot2 = ((Transform)q1[0]).rotation; ((Transform)q1[0]).LookAt (((Transform)q2[0]).position); Quaternion rot3 = ((Transform)q1[0]).rotation; ((Transform)q1[0]).rotation = rot2; QIns (1, "rotlerp", (Transform)q1[0], new Vector3(rot3.eulerAngles.x,rot3.eulerAngles.y,rot3.eulerAngles.z), (float)q3[0]); QRem (); dd = 1; Debug.Log ("turn to!"); } //turn to a transform
+			if (dd == 0 && (string)q[0] == "turnto")                      { qtimer = 0; Quaternion rot2 = ((Transform)q1[0]).rotation; ((Transform)q1[0]).LookAt (((Transform)q2[0]).position); Quaternion rot3 = ((Transform)q1[0]).rotation; ((Transform)q1[0]).rotation = rot2; QIns (1, "rotlerp", (Transform)q1[0], rot3.eulerAngles, (float)q3[0]); QRem (); dd = 1; Debug.Log ("turn to!"); } //turn to a transform
 			dc++; 
 			// 200 items in one loop stops the run, so an item that is never removed or never
 			// matched can't freeze the frame; its name is logged.
@@ -643,13 +643,12 @@ public class M : MonoBehaviour {
 		if (!uiInit) { uiInit = true; Dragable.dragables = FindObjectsOfType<Dragable> (); } //get relevant draggable list
 		// Moving the dragged item to the last sibling draws it above the other UI.
 		if (dragged != null) { dragged.image.rectTransform.position = GUIUtility.ScreenToGUIPoint (cursorPos); dragged.transform.SetSiblingIndex (dragged.transform.parent.childCount - 1); } // you're dragging the thing, it's drawn last
-		int t1 = 0;
 		foreach (Touch touch in Input.touches) { 
 				mouseCur.rectTransform.position = GUIUtility.ScreenToGUIPoint(touch.position);
 				cursorPos = mouseCur.transform.position;
 		}
-		// t1 is always 0 here, so a moving mouse overrides a touch position in the same frame.
-		if (Input.GetAxis ("Mouse X") != 0 || Input.GetAxis ("Mouse Y") != 0) { if (t1 == 0) { mouseCur.rectTransform.position = GUIUtility.ScreenToGUIPoint (Input.mousePosition); cursorPos = mouseCur.transform.position; } } // mouse cursor
+		// A moving mouse overrides a touch position in the same frame.
+		if (Input.GetAxis ("Mouse X") != 0 || Input.GetAxis ("Mouse Y") != 0) { mouseCur.rectTransform.position = GUIUtility.ScreenToGUIPoint (Input.mousePosition); cursorPos = mouseCur.transform.position; } // mouse cursor
 		if (Actor.playerGamePadWalked) { // right stick places the cursor around the player
 			if (rXaxis < -0.3f || rXaxis > 0.3f || rYaxis < -0.3f || rYaxis > 0.3f) {
 				float xo = 0f; float yo = 0f;
@@ -786,7 +785,7 @@ public class M : MonoBehaviour {
 	/// <summary>
 	/// Missing or unreadable parts become 0, so an unknown key returns Vector3.zero.
 	/// </summary>
-	public static Vector3 GetV3(string key) { string x=string.Empty; string y=string.Empty; string z=string.Empty; float xx=0f; float yy=0f; float zz=0f; Vector3 hura = Vector3.zero; M.data.TryGetValue(key + "_x", out x); M.data.TryGetValue(key + "_y", out y); M.data.TryGetValue(key + "_z", out z); float.TryParse(x, out xx); float.TryParse(y, out yy); float.TryParse(z, out zz); hura = new Vector3(xx,yy,zz); return hura; } //getting vec3 type variable
+	public static Vector3 GetV3(string key) { string x=string.Empty; string y=string.Empty; string z=string.Empty; float xx=0f; float yy=0f; float zz=0f; M.data.TryGetValue(key + "_x", out x); M.data.TryGetValue(key + "_y", out y); M.data.TryGetValue(key + "_z", out z); float.TryParse(x, out xx); float.TryParse(y, out yy); float.TryParse(z, out zz); return new Vector3(xx,yy,zz); } //getting vec3 type variable
 	public static bool KeyExists(string key) { return M.data.ContainsKey (key); }
 	/// <summary>
 	/// Values are stored as text in the current culture, and TryParse reads them back the same way;
@@ -800,7 +799,7 @@ public class M : MonoBehaviour {
 	/// <summary>
 	/// Returns null, not an empty string, for a missing key.
 	/// </summary>
-	public static string GetString(string key) { string x=string.Empty; string xx=string.Empty; M.data.TryGetValue(key, out x); xx = x; return xx; } // getting string var
+	public static string GetString(string key) { string x=string.Empty; M.data.TryGetValue(key, out x); return x; } // getting string var
 	/// <summary>
 	/// Writes every key in data, not only the ones set here, so room data from
 	/// SceneChanger.SaveRoomData and any other SetX calls go into the file as well.
@@ -926,7 +925,7 @@ public class M : MonoBehaviour {
 	/// Only sets clip and volume on the new copy; playing and cleanup rely on the soundPlayObj
 	/// prefab.
 	/// </summary>
-	public static void PlaySFX(int clipID, Vector3 pos) { AudioSource assuser = ((Transform)Instantiate (self.soundPlayObj, pos, new Quaternion())).GetComponent<AudioSource>(); assuser.clip = self.sfx[clipID]; assuser.volume = sfxvol; }
+	public static void PlaySFX(int clipID, Vector3 pos) { AudioSource assuser = Instantiate (self.soundPlayObj, pos, new Quaternion()).GetComponent<AudioSource>(); assuser.clip = self.sfx[clipID]; assuser.volume = sfxvol; }
 	public static void SetDispImage(Sprite spr, bool show) { self.dispImage.sprite = spr; self.displayDispImage = show; }
 	public static void SetDispImage(Sprite spr) { self.dispImage.sprite = spr; }
 	public static void SetDispImage(bool show) { self.displayDispImage = show; }
