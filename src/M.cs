@@ -90,7 +90,7 @@ public class M : MonoBehaviour {
 	public static Dragable rclickOverDrag; // which draggable the cursor is over for right click
 	public List<Dragable> rclickDrag = new List<Dragable>(); // the selectable right-click entries: verbs, then inventory items
 	public static bool overSolid; // this checks if the cursor is over a solid UI element, so you can't click through it
-	int mdffw; // how long the mouse has been held down
+	int holdTimer; // how long the mouse has been held down
 	int waitPadInv; // wait for the L3 inventory toggle
 	int st1; // camera step alternator
 	int t1; // camera step timer
@@ -302,10 +302,10 @@ public class M : MonoBehaviour {
 		// Hover text is hidden while the queue runs (qtimer -1 or higher) or dialog choices are
 		// shown.
 		if (DiagControl.showSelector || qtimer >= -1) { hotText.text = string.Empty; }
-		if (md >= 1) { mdffw++; } // how long you've held it down for
-		if (md <= 0 || DiagControl.showSelector) { mdffw = 0; } // non-held-down time
+		if (md >= 1) { holdTimer++; } // how long you've held it down for
+		if (md <= 0 || DiagControl.showSelector) { holdTimer = 0; } // non-held-down time
 		if (noskipCut && qtimer <= -2) { noskipCut = false; }
-		if (Input.GetKey (KeyCode.Escape) || mdffw >= 20 || Input.GetKey (KeyCode.Return) || GamePad.GetButton (PSButton.Start, PlayerIndex.Any)) { // skip enable function
+		if (Input.GetKey (KeyCode.Escape) || holdTimer >= 20 || Input.GetKey (KeyCode.Return) || GamePad.GetButton (PSButton.Start, PlayerIndex.Any)) { // skip enable function
 			// Skipping needs a running queue with at least 3 items; holding for 70 loops turns it
 			// on, and a dot is added every 10 loops.
 			if (!skipCut && qtimer >= 0 && q.Count >= 3 && noskipCut == false) {
